@@ -1,0 +1,36 @@
+using UnityEngine;
+using System;
+
+namespace BelviNia.TJAndroid.Pay
+{
+    public class OppoPay : PayBase
+    {
+        public OppoPay()
+        {
+
+        }
+        public override void Init(params string[] key)
+        {
+            using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            {
+                jo = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");//初始化jo
+            }
+            jo.Call("setCallBack", "TJSDK", "OnPayResult");
+            jo.Call("setUnityCallBack", new UnityCallback(TJSDKBase.Instance.OnPayReciever));
+        }
+
+        public override void Pay(string moneyAmount, string productName, string produceDesc, Action<bool> payCallBack)
+        {
+            mMoneyAmount = moneyAmount;
+            mProductName = productName;
+            mProduceDesc = produceDesc;
+            jo.Call("pay", (int)(float.Parse(moneyAmount) * 100), productName, produceDesc);
+            this.payCallBack = payCallBack;
+        }
+
+        public override void OnExitGame()
+        {
+            jo.Call("onExitGame");
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+namespace BelviNia
+{
+    public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        static T instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                    DontDestroyOnLoad(instance.gameObject);
+                }
+                return instance;
+            }
+        }
+
+        protected virtual void Awake()
+        {
+            instance = this as T;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FinishManager : MonoBehaviour
+{
+    public static int countToShowLuckRoll, countToShowLuckRoll_huawei;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShopWater : MonoBehaviour
+{
+    public static void Unlock(int index)
+    {
+        PlayerPrefs.SetInt("Water" + index, 1);
+    }
+}

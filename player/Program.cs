@@ -1,6 +1,7 @@
 // The start: does Unity's part (scenes, frames, touch, keys, button clicks) from commands typed one a line, and prints the log.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using BelviNia.TJAndroid.Pay;
@@ -148,30 +149,45 @@ public static class Program
         }
     }
 
-    // the tree as the screen shows it: inactive and off-screen objects folded, like siblings counted once
     static void Dump(Transform[] siblings, string indent)
+    {
+        foreach (var (t, text) in Fold(siblings))
+        {
+            Console.WriteLine(indent + text);
+            if (t != null)
+            {
+                Dump(Children(t), indent + "  ");
+            }
+        }
+    }
+
+    // siblings as the screen shows them: off-screen ones folded, like ones counted once, small subtrees on one line
+    static IEnumerable<(Transform, string)> Fold(Transform[] siblings)
     {
         for (var i = 0; i < siblings.Length; i++)
         {
             var t = siblings[i];
+            var small = Size(t) <= 12 || !t.gameObject.activeSelf;
             var same = 1;
-            while (t.childCount == 0 && i + same < siblings.Length && siblings[i + same].childCount == 0 && Describe(siblings[i + same]) == Describe(t))
+            while (i + same < siblings.Length && (OnScreen(t) ? small && Inline(siblings[i + same]) == Inline(t) : !OnScreen(siblings[i + same])))
             {
                 same++;
             }
             i += same - 1;
-            var line = indent + Describe(t) + (same > 1 ? " x" + same : "");
-            if (!t.gameObject.activeSelf || Math.Abs(t.position.x) > 650)
-            {
-                Console.WriteLine(line + (t.gameObject.activeSelf ? " (off screen)" : ""));
-            }
-            else
-            {
-                Console.WriteLine(line);
-                Dump(Enumerable.Range(0, t.childCount).Select(t.GetChild).ToArray(), indent + "  ");
-            }
+            var count = same > 1 ? " x" + same : "";
+            yield return !OnScreen(t) ? (null, t.name + (same > 1 ? " .. " + siblings[i].name : "") + " (off screen)")
+                : small ? (null, Inline(t) + count) : (t, Describe(t) + count);
         }
     }
+
+    static string Inline(Transform t)
+    {
+        return Describe(t) + (t.childCount > 0 && t.gameObject.activeSelf ? " { " + string.Join(", ", Fold(Children(t)).Select(f => f.Item2)) + " }" : "");
+    }
+
+    static Transform[] Children(Transform t) { return Enumerable.Range(0, t.childCount).Select(t.GetChild).ToArray(); }
+    static int Size(Transform t) { return 1 + Children(t).Sum(Size); }
+    static bool OnScreen(Transform t) { return Math.Abs(t.position.x) <= 650 || Children(t).Any(OnScreen); }
 
     static string Describe(Transform t)
     {

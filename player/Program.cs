@@ -203,6 +203,7 @@ public static class Program
                + (sprite != null && sprite.sprite != null ? " sprite " + sprite.sprite.name : "")
                + (sprite != null && sprite.color.a < 1 ? " alpha " + sprite.color.a.ToString("0.##") : "")
                + (lineRenderer != null && lineRenderer.positionCount > 0 ? " points " + lineRenderer.positionCount : "")
-               + (group != null && group.alpha < 1 ? " alpha " + group.alpha.ToString("0.##") : "");
+               + (group != null && group.alpha < 1 ? " alpha " + group.alpha.ToString("0.##") : "")
+               + (t.localRotation.w < 0.99999f ? " rotated " + t.localEulerAngles.z.ToString("0.#") : "");
     }
 }

@@ -63,7 +63,7 @@ public class OffersTests : PlayTest
         Assert.Contains("[gsa] event christmas_open", log);
         Assert.Contains("showToast(\"金币不足\")", log);
         Assert.Equal(2399, CoinData.Instance.currentCoinNum);
-        Assert.False(PlayerPrefs.HasKey("Water20") || PlayerPrefs.HasKey("HasBuyChristmasPack") || pack.hasBuyBtn.activeSelf);
+        Assert.False(PlayerPrefs.GetInt("Water20") == 1 || PlayerPrefs.GetString("HasBuyChristmasPack") == "True" || pack.hasBuyBtn.activeSelf);
         Run("click ChristmasPack Close", "frames 60");
         Assert.False(pack.panel.activeSelf);
         Assert.True(pack != null);

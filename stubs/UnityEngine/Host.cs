@@ -63,7 +63,7 @@ namespace UnityEngine
             {
                 message();
             }
-            var behaviours = Live().SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
+            var behaviours = LiveComponents<MonoBehaviour>().ToArray();
             foreach (var behaviour in behaviours.Where(b => !b.started && Runs(b)))
             {
                 behaviour.started = true;

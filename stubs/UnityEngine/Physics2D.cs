@@ -14,7 +14,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
     }
 
@@ -106,7 +105,7 @@ namespace UnityEngine
                 var t = Contains(outline, radius, solid, origin) ? 0 : distance > 0 && dir != Vector2.zero ? RayDistance(outline, radius, solid, origin, dir) : float.MaxValue;
                 if (t <= distance)
                 {
-                    hits.Add(new RaycastHit2D { collider = collider, distance = t, point = origin + dir * t });
+                    hits.Add(new RaycastHit2D { collider = collider, distance = t });
                 }
             }
             var sorted = hits.OrderBy(h => h.distance).Take(results.Length).ToArray();

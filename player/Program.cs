@@ -54,7 +54,8 @@ public static class Program
                 Click(words[1], words[2], words.Length > 3 ? int.Parse(words[3]) : (int?) null);
                 break;
             case "touch":
-                Host.Touch(float.Parse(words[1]), float.Parse(words[2]));
+            case "mouse":
+                Host.Touch(float.Parse(words[1]), float.Parse(words[2]), words[0] == "touch");
                 break;
             case "move":
                 Host.Move(float.Parse(words[1]), float.Parse(words[2]));

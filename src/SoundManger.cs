@@ -14,6 +14,6 @@ public class SoundManger : MonoSingleton<SoundManger>
 
     public void PlaySound(string name)
     {
-        audioSource.PlayOneShot(Resources.Load<AudioClip>("Sound/" + name));
+        audioSource.PlayOneShot(Resources.Load<AudioClip>("Sound/" + name), volume);
     }
 }

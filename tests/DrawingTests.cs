@@ -40,6 +40,14 @@ public class DrawingTests : PlayTest
     }
 
     [Fact]
+    public void TheMouseDrawsWithoutTouches()
+    {
+        LevelData.Instance.currentLevel = 12;
+        Run("scene Game", "frames 1", "mouse -1 1", "frames 1", "move -0.96 1", "frames 1");
+        Assert.Equal(2, Draw.lineRenderer.positionCount);
+    }
+
+    [Fact]
     public void TheObstacleBlocksDrawing()
     {
         LevelData.Instance.currentLevel = 12;
@@ -78,6 +86,19 @@ public class DrawingTests : PlayTest
         Run("touch -1 1.5", "frames 1", "move 0 1.5", "frames 1", "release", "frames 1");
         Assert.False(Draw.IsTutorial);
         Assert.Null(GameObject.Find("Hint(Clone)"));
+    }
+
+    [Fact]
+    public void ARotatedHintTurnsItsTutorialAndItsLine()
+    {
+        Run("scene Game");
+        LevelController.Instance.metadata.data.hints[0].rotation = 90;
+        Run("frames 1");
+        Near(new Vector3(0, -1), Draw.pencil.transform.localPosition);
+        Run("touch -1 1.25", "frames 1", "move 1 1.25", "frames 1", "release", "frames 1");
+        var collider = GameObject.Find("Line(Clone)").GetComponentsInChildren<BoxCollider2D>()[0].transform;
+        Near(new Vector3(0.25f, -0.25f), collider.position);
+        Assert.Equal(71.57f, collider.rotation.eulerAngles.z, 1);
     }
 
     [Fact]

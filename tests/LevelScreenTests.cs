@@ -101,9 +101,10 @@ public class LevelScreenTests : PlayTest
         var glass = GameObject.Find("Glass").GetComponent<Glass>();
         Assert.Equal("Glass/glass-3", glass.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("Look/look_3-03", glass.face.sprite.name);
+        SoundManger.Instance.volume = 0.5f;
         var log = Run("touch -1.5 -1", "frames 1", "move 1.5 -1", "frames 1", "release", "click Glass FillWithWater", "frames 2");
         Assert.Equal("Look/look_3-02", glass.face.sprite.name);
-        Assert.Contains("[sound] Sound/Smile", log);
+        Assert.Contains("[sound] Sound/Smile volume 0.5", log);
         Assert.NotNull(glass.transform.Find("SmileEffect(Clone)"));
         Assert.Equal(2, PlayerPrefs.GetInt("LevelStar0"));
         Assert.Equal(1, PlayerPrefs.GetInt("LevelUnlock1"));

@@ -189,7 +189,7 @@ namespace Water
                 tutorialPath = new Vector3[hint.points.Length];
                 for (int i = 0; i < tutorialPath.Length; i++)
                 {
-                    tutorialPath[i] = (Vector3) hint.points[i] + hint.position;
+                    tutorialPath[i] = Quaternion.AngleAxis(hint.rotation, Vector3.forward) * (Vector3) hint.points[i] + hint.position;
                 }
             }
         }
@@ -207,7 +207,7 @@ namespace Water
             isDrawing = false;
             if (Input.GetMouseButton(0))
             {
-                var pointer = EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+                var pointer = EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1);
                 if (!pointer)
                 {
                     if (currentLine == null)
@@ -303,6 +303,7 @@ namespace Water
                             currentLine.lineRenderer.positionCount = positionCount;
                             currentLine.lineRenderer.SetPositions(linePoints);
                             currentLine.transform.localPosition = hint.transform.position;
+                            currentLine.transform.rotation = hint.transform.rotation;
                             for (int i = 1; i < positionCount; i++)
                             {
                                 var p0 = linePoints[i - 1];
@@ -317,7 +318,7 @@ namespace Water
                                 collider.size =
                                     new Vector2(Mathf.Max(lineRenderer.startWidth, l), lineRenderer.startWidth);
                                 var angle = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
-                                collider.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
+                                collider.transform.localRotation = Quaternion.AngleAxis(angle, Vector3.forward);
                                 currentLine.rb.simulated = true;
                                 lines.Add(currentLine);
                                 currentLength += l;

@@ -52,7 +52,7 @@ namespace UnityEngine
     {
         public float volume = 1;
 
-        public void PlayOneShot(AudioClip clip) { Console.WriteLine("[sound] " + clip.name); }
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1) { Console.WriteLine("[sound] " + clip.name + (volume * volumeScale != 1 ? " volume " + volume * volumeScale : "")); }
     }
 
     public class Camera : Behaviour

@@ -31,12 +31,20 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; internal set; }
+        public static int touchCount { get; internal set; }
 
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-        public static Touch GetTouch(int index) { return new Touch { fingerId = index }; }
+        public static Touch GetTouch(int index)
+        {
+            if (index >= touchCount)
+            {
+                throw new ArgumentException("Index out of bounds.");
+            }
+            return new Touch { fingerId = index };
+        }
     }
 
     public static class PlayerPrefs

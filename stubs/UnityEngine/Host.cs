@@ -33,10 +33,12 @@ namespace UnityEngine
             return go;
         }
 
-        public static void Touch(float x, float y)
+        // a finger, or the mouse button alone (no touches, as in the editor)
+        public static void Touch(float x, float y, bool finger = true)
         {
             Input.mousePosition = new Vector3(x, y);
             Input.held = Input.down = true;
+            Input.touchCount = finger ? 1 : 0;
         }
 
         public static void Move(float x, float y) { Input.mousePosition = new Vector3(x, y); }
@@ -45,6 +47,7 @@ namespace UnityEngine
         {
             Input.held = false;
             Input.up = true;
+            Input.touchCount = 0;
         }
 
         public static void Key(KeyCode key) { Input.keys.Add(key); }
@@ -151,6 +154,7 @@ namespace UnityEngine
             pendingScene = null;
             pointerOverUI = false;
             Input.held = false;
+            Input.touchCount = 0;
             PlayerPrefs.DeleteAll();
             DG.Tweening.DOTween.Clear();
             BelviNia.TJAndroid.TJMiniAd.TJCfg.adOpen = true;

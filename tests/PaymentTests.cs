@@ -28,6 +28,17 @@ public class PaymentTests : PlayTest
         Assert.Contains("pay result: False", lines);
     }
 
+    [Theory]
+    [InlineData("QihooPay", "currentActivity.pay(\"53\", \"p\", \"d\")")]
+    [InlineData("SamsungPay a b c d e 1 g", "currentActivity.pay(\"53\", \"p\")")]
+    [InlineData("ZhuoyiPay a b", "com.zhuoyi.pay.Main.pay(\"53\", \"p\", \"d\")")]
+    [InlineData("CoolpayPay a b 1", "currentActivity.pay(\"53\", \"p\", \"d\")")]
+    [InlineData("OppoPay", "currentActivity.pay(53, \"p\", \"d\")")]
+    public void ChannelPaysTheWholeCentsOfATwoDecimalPrice(string channel, string pay)
+    {
+        Assert.Contains("[java] " + pay, Run("channel " + channel, "pay 0.53 p d").Split('\n'));
+    }
+
     [Fact]
     public void PaidAnswerCallsBackOnceAndReportsThePay()
     {

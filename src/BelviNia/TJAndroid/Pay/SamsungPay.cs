@@ -32,7 +32,7 @@ namespace BelviNia.TJAndroid.Pay
             mMoneyAmount = moneyAmount;
             mProductName = productName;
             mProduceDesc = produceDesc;
-            jo.Call("pay", ((int)(float.Parse(moneyAmount) * 100)).ToString(), productName);
+            jo.Call("pay", Mathf.RoundToInt(float.Parse(moneyAmount) * 100).ToString(), productName);
             this.payCallBack = payCallBack;
         }
 

@@ -77,7 +77,6 @@ public class LevelItemManager : MonoBehaviour
             levelMenuItems[i].SetLevel(i * 10 + 1, i * 10 + levelNum);
             levelMenuItems[i].SetUnLock(LevelData.Instance.unlockArr[i * 10] == 1);
 
-            int starTotalNum = levelNum * 3;
             int currentStarNum = 0;
             for (int k = i * 10; k < i * 10 + levelNum; k++)
             {
@@ -124,8 +123,7 @@ public class LevelItemManager : MonoBehaviour
         for (int i = 0; i < levelNum; i++)
         {
             int level = index * 10 + i;
-            Transform levelItem = null;
-            levelItem = Instantiate(levelItemPre, levelItemParent).transform;
+            Transform levelItem = Instantiate(levelItemPre, levelItemParent).transform;
             CanvasGroup cg = levelItem.GetComponent<CanvasGroup>();
             cg.alpha = 0;
             DOTween.To(() => cg.alpha, x => cg.alpha = x, 1, 0.2f).SetDelay(0.08f * i).SetEase(Ease.InOutSine);

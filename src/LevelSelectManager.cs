@@ -61,12 +61,11 @@ public class LevelSelectManager : SceneSingleton<LevelSelectManager>
             for (int j = 0; j < levelNum; j++)
             {
                 int level = i * 10 + j;
-                Transform levelItem = null;
                 if (j == 9)
                 {
                     Instantiate(empty, contentTran);
                 }
-                levelItem = Instantiate(levelItemPre, contentTran).transform;
+                Transform levelItem = Instantiate(levelItemPre, contentTran).transform;
 
                 levelItem.name = "Level_" + level;
                 levelItem.GetComponent<LevelItem>().SetData(level, LevelData.Instance.unlockArr[level] == 1, LevelData.Instance.starArr[level]);

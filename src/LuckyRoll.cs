@@ -106,7 +106,6 @@ public class LuckyRoll : MonoBehaviour
                           });
                           rewardPanel.localEulerAngles = Vector3.zero;
 
-                          int num = -1;
                           float value = Random.Range(0f, 100f);
                           for (int i = 0; i < arr.Length - 1; i++)
                           {
@@ -136,7 +135,6 @@ public class LuckyRoll : MonoBehaviour
                 });
                 rewardPanel.localEulerAngles = Vector3.zero;
 
-                int num = -1;
                 float value = Random.Range(0f, 100f);
                 for (int i = 0; i < arr.Length - 1; i++)
                 {

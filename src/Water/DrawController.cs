@@ -309,7 +309,6 @@ namespace Water
                                 var p0 = linePoints[i - 1];
                                 var p1 = linePoints[i];
                                 var diff = p1 - p0;
-                                var n = diff.normalized;
                                 var l = diff.magnitude;
 
                                 var collider = new GameObject("Collider").AddComponent<BoxCollider2D>();

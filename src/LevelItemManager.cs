@@ -56,7 +56,7 @@ public class LevelItemManager : MonoBehaviour
     }
     void InitLevel()
     {
-        int starTotal = 1140;
+        int starTotal = LevelData.Instance.maxStar;
         int currentStar = 0;
         for (int i = 0; i < LevelData.Instance.starArr.Length; i++)
         {
@@ -64,7 +64,7 @@ public class LevelItemManager : MonoBehaviour
         }
         starNumText.text = currentStar + " / " + starTotal;
         levelItemParentStarText.text = currentStar + " / " + starTotal;
-        menuNum = Mathf.CeilToInt(38);
+        menuNum = 38;
         levelMenuItems = new LevelMenuItem[menuNum];
         for (int i = 0; i < menuNum; i++)
         {

@@ -50,7 +50,7 @@ public class LevelSelectManager : SceneSingleton<LevelSelectManager>
 
     void InitLevel()
     {
-        pageNum = Mathf.CeilToInt(38);
+        pageNum = 38;
         for (int i = 0; i < pageNum; i++)
         {
             Transform contentTran = Instantiate(levelContentPre, levelContentParent).transform;

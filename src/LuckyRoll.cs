@@ -14,13 +14,13 @@ public class LuckyRoll : MonoBehaviour
     int rotationTimes;
     public GameObject getRewardPanelSpriteCoin, getRewardPanelSpriteHint;
     public CoinEffect effect;
-    float[] arr = new float[] { 0, 30, 45, 49, 50, 75, 85, 100 };
+    float[] rewardRangeArr = new float[] { 0, 30, 45, 49, 50, 75, 85, 100 };
     int[] rewardNumArr = new int[] { 25, 100, 250, 3, 50, 150, 1 };
     /// <summary>
     /// 1 金币    2 提示
     /// </summary>
     int[] rewardTypeArr = new int[] { 1, 1, 1, 2, 1, 1, 2 };
-    string[] stringArr = new string[] { "25金币", "100金币", "250金币", "3个提示", "50金币", "150金币", "1个提示" };
+    string[] rewardTextArr = new string[] { "25金币", "100金币", "250金币", "3个提示", "50金币", "150金币", "1个提示" };
     bool hasClickLuckRoll;
     void Start()
     {
@@ -39,7 +39,7 @@ public class LuckyRoll : MonoBehaviour
     {
         float targetValue = 2520 + 51.42857f * index + Random.Range(5, 46.42857f);
         targetValue = -targetValue;
-        rewardContext.text = "恭喜你获得" + stringArr[index];
+        rewardContext.text = "恭喜你获得" + rewardTextArr[index];
         rewardPanel.DOBlendableLocalRotateBy(Vector3.forward * (targetValue), 6, RotateMode.WorldAxisAdd).SetEase(Ease.OutCubic).OnComplete(() =>
         {
             isPause = true;
@@ -107,9 +107,9 @@ public class LuckyRoll : MonoBehaviour
                           rewardPanel.localEulerAngles = Vector3.zero;
 
                           float value = Random.Range(0f, 100f);
-                          for (int i = 0; i < arr.Length - 1; i++)
+                          for (int i = 0; i < rewardRangeArr.Length - 1; i++)
                           {
-                              if (value >= arr[i] && value < arr[i + 1])
+                              if (value >= rewardRangeArr[i] && value < rewardRangeArr[i + 1])
                               {
                                   RotateToValue(i);
                               }
@@ -136,9 +136,9 @@ public class LuckyRoll : MonoBehaviour
                 rewardPanel.localEulerAngles = Vector3.zero;
 
                 float value = Random.Range(0f, 100f);
-                for (int i = 0; i < arr.Length - 1; i++)
+                for (int i = 0; i < rewardRangeArr.Length - 1; i++)
                 {
-                    if (value >= arr[i] && value < arr[i + 1])
+                    if (value >= rewardRangeArr[i] && value < rewardRangeArr[i + 1])
                     {
                         RotateToValue(i);
                     }

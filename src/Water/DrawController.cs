@@ -169,11 +169,11 @@ namespace Water
         {
             while (hints.Count > 0)
             {
-                var line = hints[0];
+                var hint = hints[0];
                 hints.RemoveAt(0);
-                if (line != null)
+                if (hint != null)
                 {
-                    Destroy(line.gameObject);
+                    Destroy(hint.gameObject);
                 }
             }
         }
